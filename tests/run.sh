@@ -10,7 +10,7 @@ passed=0 failed=0
 # A new install folder: the launcher, update.exe, and the six programs in bin.
 install() {
     dir=$(mktemp -d)
-    cp "$exe" "$stub" "$dir/" && mv "$dir/program.sh" "$dir/update.exe"
+    cp "$exe" "$dir/" && cp "$stub" "$dir/update.exe"
     for p in lwtray.exe lwservice.exe lw/lw.exe lwui/lwui.exe exstudio/exstudio.exe facetracker/facetracker.exe; do
         mkdir -p "$dir/bin/$(dirname $p)" && cp "$stub" "$dir/bin/$p"
     done
