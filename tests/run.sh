@@ -16,11 +16,9 @@ install() {
     done
     cd "$dir"
 }
-# Runs the launcher with the given arguments, then waits briefly for a stand-in to write started.log.
-launch() {
-    timeout 30 mono LWLauncher.exe "$@"
-    for _ in $(seq 30); do [ -f started.log ] && break; sleep 0.1; done
-}
+# Waits briefly for a stand-in to write started.log.
+settle() { for _ in $(seq 30); do [ -f started.log ] && break; sleep 0.1; done; }
+launch() { timeout 30 mono LWLauncher.exe "$@"; settle; }
 check() {
     if eval "$2"; then passed=$((passed + 1)); else failed=$((failed + 1)); echo "FAILED: $1 ($(cat started.log 2>/dev/null))"; fi
     cd - >/dev/null; rm -rf "$dir"
@@ -68,7 +66,7 @@ click() {
     timeout 30 mono LWLauncher.exe 2>/dev/null & launcher=$!
     xdotool mousemove --window "$(timeout 20 xdotool search --sync --name "^$1\$" | head -1)" 5 5 click 1
     wait $launcher; ended=$?
-    sleep 1
+    settle
 }
 install; click Repair
 check "Repair deletes bin.md5, starts the updater and ends" '[ $ended = 0 ] && started "update.exe bin" && [ ! -f bin/bin.md5 ]'
