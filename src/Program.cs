@@ -101,11 +101,11 @@ namespace LWLauncher
             }
             else
             {
-                var md51 = File.ReadAllText(binMd5File);
-                var md52 = File.ReadAllText(updateMd5File);
+                var binMd5 = File.ReadAllText(binMd5File);
+                var updateMd5 = File.ReadAllText(updateMd5File);
                 // Compared as raw text, so a stray newline or whitespace difference alone triggers
                 // an update.
-                if (md51 != md52)
+                if (binMd5 != updateMd5)
                 {
                     StartUpdater();
                 }
