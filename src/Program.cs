@@ -112,8 +112,7 @@ namespace LWLauncher
                 else
                 {
                     string filename;
-                    bool checked1 = VerifyFiles(out filename);
-                    if (!checked1)
+                    if (!VerifyFiles(out filename))
                     {
                         // Strings are loaded only here, since this is the only place the dialog
                         // needs them.
